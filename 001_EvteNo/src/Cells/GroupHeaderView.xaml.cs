@@ -1,0 +1,12 @@
+namespace EvteNo.Cells;
+
+public partial class GroupHeaderView : ContentView
+{
+    /// <summary>
+    /// The label binds to Key, so each group object must expose Key.
+    /// </summary>
+    public GroupHeaderView()
+    {
+        InitializeComponent();
+    }
+}
