@@ -1,0 +1,6 @@
+namespace EvteNo.Core.Abstractions;
+
+public interface IImageCache
+{
+	Task RemoveAsync(string url);
+}

@@ -1,0 +1,5 @@
+namespace EvteNo.Core.Common.Application;
+
+public static class Constants
+{
+}

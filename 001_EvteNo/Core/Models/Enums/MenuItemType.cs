@@ -1,0 +1,8 @@
+namespace EvteNo.Core.Models.Enums;
+
+public enum MenuItemType
+{
+	Visits,
+	Settings,
+	About
+}

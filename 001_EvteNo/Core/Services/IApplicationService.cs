@@ -1,0 +1,6 @@
+namespace EvteNo.Core.Services;
+
+public interface IApplicationService
+{
+	void CloseApp();
+}
