@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using EvteNo.Controls;
 using EvteNo.Converters;
-using EvteNo.Models;
 using EvteNo.ViewModels;
 using EvteNo.Resx;
 using MvvmHelpers;

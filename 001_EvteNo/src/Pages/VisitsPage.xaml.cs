@@ -1,6 +1,5 @@
 using EvteNo.Core.Services;
 using EvteNo.Helpers;
-using EvteNo.Models;
 using EvteNo.Services;
 using EvteNo.ViewModels;
 

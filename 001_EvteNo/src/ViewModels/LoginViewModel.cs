@@ -206,6 +206,31 @@ public partial class LoginViewModel
 	}
 
 	/// <summary>
+	/// A refused sign-in shows the server's message and leaves the user on this page.
+	/// </summary>
+	async Task SignInAsync()
+	{
+		if (!Validate())
+			return;
+
+		IsBusy = true;
+		try
+		{
+			await _authenticationService.LoginAsync(UserName.Value, Password.Value);
+			Settings.UserId = UserName.Value;
+			await EvteNo.Services.RootNav.SetShellRootAsync();
+		}
+		catch (Exception ex) when (ex is ServiceAppException or HttpRequestException)
+		{
+			await DialogService.ShowAlertAsync(ex.Message, AppResources.MessageTitleError, AppResources.MessageOkError);
+		}
+		finally
+		{
+			IsBusy = false;
+		}
+	}
+
+	/// <summary>
 	/// Only enables the button when both fields have text; the validation rules are not run here.
 	/// </summary>
 	void Enable()

@@ -1,0 +1,5 @@
+namespace EvteNo.Controls;
+
+public class LogoutButton : Button
+{
+}
