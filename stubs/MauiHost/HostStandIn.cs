@@ -35,7 +35,11 @@ public static class HostStandIn
 		if (root is Shell shell)
 		{
 			ShowShellPage(shell, shown);
-			shell.Navigated += (_, _) => ShowShellPage(shell, shown);
+			shell.PropertyChanged += (_, e) =>
+			{
+				if (e.PropertyName == nameof(Shell.CurrentState))
+					ShowShellPage(shell, shown);
+			};
 		}
 		else
 		{

@@ -95,6 +95,9 @@ public sealed  class NavigationService : INavigationService
 				Trace.WriteLine($"[Navigation] NormalizeRoute => {route}");
 				// Normaliza todo pare evitar errors
 				route = NormalizeRoute(route);
+				// A top-level page has nothing to pop, so going back from it returns to the visits.
+				if (route == ".." && Shell.Current.CurrentItem.CurrentItem.Stack.Count <= 1)
+					route = "//VisitsPage";
 				Trace.WriteLine($"[Navigation] Route Normaliced => {route}");
 
 				try

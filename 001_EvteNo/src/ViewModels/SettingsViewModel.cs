@@ -44,6 +44,7 @@ public class SettingsViewModel : ViewModelBase
 		_authenticationService.SetCurrentCenter(_selectedCenter?.Id ?? string.Empty);
 		_authenticationService.SetCurrentAgenda(_selectedCenter?.Agenda?.Id ?? string.Empty);
 		_authenticationService.SetCurrentPortal(_selectedCenter?.Portal ?? string.Empty);
+		AppMessenger.PublishRefreshProfile(_selectedCenter?.Id);
 
 		await Ui.RunOnUiAsync(() => NavigationService.NavigateBackAsync());
 	}
