@@ -23,7 +23,6 @@ public class StartAndSignInTests : TestApp
 	public async Task WithAStoredSessionTheShellShowsTheVisits()
 	{
 		await SignInAsync();
-		Window.Page = null;
 
 		Assert.IsType<VisitsPage>(((AppShell)Start()).CurrentPage);
 	}
