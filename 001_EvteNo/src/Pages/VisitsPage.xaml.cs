@@ -19,8 +19,8 @@ public partial class VisitsPage : ContentPage, IQueryAttributable
     {
         base.OnAppearing();
 
-        // The flag makes the parameterless load run once, on the first appearance; later returns
-        // to the page keep the existing list.
+        // The flag makes the parameterless load run once, on the first appearance, unless navigation
+        // data has already loaded the list; later returns to the page keep the existing list.
         if (!_initialized && BindingContext is VisitsViewModel vm)
         {
             _initialized = true;
@@ -38,6 +38,8 @@ public partial class VisitsPage : ContentPage, IQueryAttributable
         // stays as it is.
         if (BindingContext is VisitsViewModel vm && query.TryGetValue("navigationData", out object? navData))
         {
+            _initialized = true;
+
             await MainThread.InvokeOnMainThreadAsync(async () =>
             {
                 await vm.InitializeAsync(navData);

@@ -121,7 +121,11 @@ public sealed class MenuViewModel
 			await Ui.RunOnUiAsync(() =>
 				DialogService.ShowAlertAsync("Error", "Communication error", "Ok"));
 		}
-		catch (Exception) { }
+		catch (Exception ex)
+		{
+			await Ui.RunOnUiAsync(() =>
+				DialogService.ShowAlertAsync(ex.Message, AppResources.MessageTitleError, AppResources.MessageOkError));
+		}
 	}
 
 	void InitMenuItems()
@@ -227,7 +231,11 @@ public sealed class MenuViewModel
 				    new NavigationPage(new EvteNo.Pages.LoginPage(loginVM));
 			});
 		}
-		catch (Exception) { }
+		catch (Exception ex)
+		{
+			await Ui.RunOnUiAsync(() =>
+				DialogService.ShowAlertAsync(ex.Message, AppResources.MessageTitleError, AppResources.MessageOkError));
+		}
 	}
 
 	/// <summary>

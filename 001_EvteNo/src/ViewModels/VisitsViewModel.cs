@@ -31,6 +31,7 @@ public class VisitsViewModel : ViewModelBase
 
 	private bool _noVisitsFound;
 	private bool _isRegisterMessage;
+	private int _lastLoad;
 
 	public VisitsViewModel(
 		IVisitsService visitsService,
@@ -55,7 +56,7 @@ public class VisitsViewModel : ViewModelBase
 
 	/// <summary>
 	/// Fired by the messenger; the returned task is not awaited, so overlapping searches can finish
-	/// in any order and the last to finish wins.
+	/// in any order, and only the last one started fills the list.
 	/// </summary>
 	private void OnVisitsSearch(VisitFilter filter)
 	{
@@ -121,6 +122,7 @@ public class VisitsViewModel : ViewModelBase
 
 	async Task LoadDataAsync(VisitFilter filter)
 	{
+		var load = ++_lastLoad;
 		try
 		{
 			await Ui.RunOnUiAsync(() =>
@@ -132,6 +134,7 @@ public class VisitsViewModel : ViewModelBase
 			// A null result from the service is treated as an empty list, so the page shows the
 			// "no visits" state instead of throwing.
 			var visitsList = (await _visitsService.GetVisits(filter))?.ToList() ?? new List<Visit>();
+			if (load != _lastLoad) return;
 
 			// Re-agrupar por día (yyyy-MM-dd) y ordenar por hora
 			var grouped = visitsList
