@@ -1,3 +1,4 @@
+using EvteNo.Services;
 using EvteNo.ViewModels;
 
 namespace EvteNo.Pages;
@@ -28,7 +29,7 @@ public partial class CustomNavigationPage : NavigationPage
 	public async void ApplyQueryAttributes(IDictionary<string, object> query)
 	{
 		if (BindingContext is VisitDetailsViewModel viewModel
-			&& query.TryGetValue("navigationData", out var data))
+			&& query.TryGetValue(NavigationKeys.Data, out var data))
 		{
 			await viewModel.InitializeAsync(data);
 		}

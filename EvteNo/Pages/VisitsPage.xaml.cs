@@ -36,7 +36,7 @@ public partial class VisitsPage : ContentPage, IQueryAttributable
     {
         // Only a "navigationData" entry triggers a load; other query keys are ignored and the list
         // stays as it is.
-        if (BindingContext is VisitsViewModel vm && query.TryGetValue("navigationData", out object? navData))
+        if (BindingContext is VisitsViewModel vm && query.TryGetValue(NavigationKeys.Data, out object? navData))
         {
             _initialized = true;
 

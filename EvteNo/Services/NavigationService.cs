@@ -7,7 +7,7 @@ using Microsoft.Maui.ApplicationModel;
 
 namespace EvteNo.Services;
 
-public sealed  class NavigationService : INavigationService
+public sealed class NavigationService : INavigationService
 {
 	/// <summary>
 	/// Static and shared across instances so only one Shell navigation runs at a time, preventing
@@ -56,7 +56,7 @@ public sealed  class NavigationService : INavigationService
 		{
 			// A single object is wrapped under "navigationData"; receiving pages must read it by
 			// that key.
-			dict = new Dictionary<string, object> { ["navigationData"] = parameter };
+			dict = new Dictionary<string, object> { [NavigationKeys.Data] = parameter };
 		}
 
 		return NavigateToRouteAsync(route, dict);
