@@ -64,15 +64,14 @@ public sealed class MenuViewModel
 		{
 			_profile = value;
 			RaisePropertyChanged(() => Profile);
-			RaisePropertyChanged(() => ProfileFullName);
+			RaisePropertyChanged(() => CenterDescription);
 		}
 	}
 
 	/// <summary>
-	/// Although named a full name, this returns the current center description once a profile is
-	/// loaded, and "-" before.
+	/// The current center description once a profile is loaded, and "-" before.
 	/// </summary>
-	public string ProfileFullName
+	public string CenterDescription
 	{
 		get
 		{
@@ -245,7 +244,7 @@ public sealed class MenuViewModel
 	{
 		Ui.RunOnUi(() =>
 		{
-			RaisePropertyChanged(() => ProfileFullName);
+			RaisePropertyChanged(() => CenterDescription);
 		});
 	}
 

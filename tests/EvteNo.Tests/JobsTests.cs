@@ -118,7 +118,7 @@ public class JobsTests : TestApp
 		await SignInAsync();
 		var menu = Menu;
 		await Until(() => menu.Profile is not null);
-		Assert.Equal(("CENTRO NORTE", "ana.garcia@evteno.test"), (menu.ProfileFullName, menu.Profile.Email));
+		Assert.Equal(("CENTRO NORTE", "ana.garcia@evteno.test"), (menu.CenterDescription, menu.Profile.Email));
 
 		menu.ItemSelectedCommand.Execute(menu.MenuItems[2]);
 		await Until(() => Shell.CurrentPage is AboutPage);
@@ -152,7 +152,7 @@ public class JobsTests : TestApp
 
 		await Until(() => Shell.CurrentPage is VisitsPage);
 		Assert.Equal(("P2", "C3", "A3"), (Settings.CurrentPortal, Settings.CurrentCenter, Settings.CurrentAgenda));
-		Assert.Contains(nameof(MenuViewModel.ProfileFullName), refreshed);
+		Assert.Contains(nameof(MenuViewModel.CenterDescription), refreshed);
 		var visits = CurrentViewModel<VisitsViewModel>();
 		await Until(() => visits.Title == "Clínica Este (2)");
 	}
