@@ -23,7 +23,7 @@ public partial class App : Application
         // This must run after InitializeComponent, which loads the XAML colours it converts.
         AdaptColorsToHexString();
 
-        // Модальные окна из ViewModel показываются через UI-поток
+        // Dialogs opened by view models are shown on the UI thread.
         AppMessenger.ConfigureUiDispatcher(a => MainThread.BeginInvokeOnMainThread(a));
 
         if (auth.IsAuthenticated)

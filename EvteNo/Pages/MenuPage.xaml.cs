@@ -22,7 +22,7 @@ public partial class MenuPage : ContentView
 
         Trace.WriteLine($"[Menu] ViewModel asignado correctamente: {vm.GetType().Name}");
 
-        // ✔ Cargar MenuItems y Profile desde el VM
+        // Cargar MenuItems y Profile desde el VM
         Loaded += async (_, __) =>
         {
             Trace.WriteLine("[Menu] Loaded → Inicializando VM...");

@@ -35,7 +35,7 @@ public class VisitsViewModel : ViewModelBase
 
 	public VisitsViewModel(
 		IVisitsService visitsService,
-		IProfileService profileService,                 // <-- inyectado
+		IProfileService profileService,
 		IDialogService dialogService,
 		INavigationService navigationService, IUiDispatcher uiDispatcher)
 		: base(dialogService, navigationService, uiDispatcher)
